@@ -43,7 +43,7 @@ namespace TRSReport.Tests
                 fields[select.Groups[1].Value] = Regex.Match(select.Value, "<option selected=\"selected\" value=\"([^\"]*)\"").Groups[1].Value;
                 if (fields[select.Groups[1].Value].Length == 0)
                 {
-                    fields[select.Groups[1].Value] = Options(select.Groups[1].Value).FirstOrDefault() ?? "";
+                    fields[select.Groups[1].Value] = Options(select.Groups[1].Value).FirstOrDefault();
                 }
             }
             foreach ((string name, string value) in changes)

@@ -1,7 +1,10 @@
+using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net.Configuration;
 using System.Net.Mail;
+using System.Net.Mime;
 using System.Security;
 using System.Text.RegularExpressions;
 using System.Xml;
@@ -76,13 +79,17 @@ namespace FT.IPOBL
             using (MailMessage mail = new MailMessage())
             using (SmtpClient smtp = new SmtpClient())
             {
+                // Mono's SmtpClient does not take the delivery method and pickup directory from mailSettings itself
+                SmtpSection settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                smtp.DeliveryMethod = settings.DeliveryMethod;
+                smtp.PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
                 mail.To.Add(email);
                 mail.Subject = "Transaction Registration Slip of application " + response.ResponseDataset.Tables[0].Rows[0]["nApplicationNo"];
                 mail.IsBodyHtml = true;
                 mail.Body = FillTemplate(File.ReadAllText(htmlTemplateFile), response.ResponseDataset);
                 if (attachPdf)
                 {
-                    mail.Attachments.Add(new Attachment(WritePDF(response.ResponseDataset, pdfTemplateFile, tagmapFile, exportFolder)));
+                    mail.Attachments.Add(new Attachment(WritePDF(response.ResponseDataset, pdfTemplateFile, tagmapFile, exportFolder), MediaTypeNames.Application.Pdf));
                 }
                 smtp.Send(mail);
             }
