@@ -664,7 +664,7 @@ public class IPO_frmTRSReport : BasePage, System.Web.SessionState.IRequiresSessi
         }
         catch (Exception ex)
         {
-            ErrorLog.WriteLog("btnDownload_Click.aspx", "btnEmail_Click", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
+            ErrorLog.WriteLog("frmTRSReport.aspx", "btnDownload_Click", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
             ShowCustomizedErrorMessage("Failed to download pdf", Page, GetType());
         }
     }
