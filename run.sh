@@ -4,7 +4,10 @@
 set -e
 cd "$(dirname "$0")"
 
-if ! command -v mcs fastcgi-mono-server4 nginx pg_ctlcluster curl > /dev/null; then
+for tool in mcs fastcgi-mono-server4 nginx pg_ctlcluster curl; do
+    command -v "$tool" > /dev/null || missing=yes
+done
+if [ "$missing" = yes ]; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel mono-fastcgi-server4 nginx-light postgresql curl
 fi

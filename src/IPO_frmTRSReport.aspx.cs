@@ -136,8 +136,11 @@ public class IPO_frmTRSReport : BasePage, System.Web.SessionState.IRequiresSessi
                 if (GenericConfigManager.IsAdminUser)
                 {
                     ClientIdSearchUC.BindGroupId();
-                    // Admins pick the client through the search control, so the walk-in checkbox
-                    // is hidden from them.
+                }
+                else
+                {
+                    // The walk-in flag only counts for admins, so the checkbox is hidden from
+                    // other users.
                     chkWalkinClient.Style.Add("display", "none");
                 }
                 ddlOfferType.Focus();
@@ -661,6 +664,11 @@ public class IPO_frmTRSReport : BasePage, System.Web.SessionState.IRequiresSessi
                 ShowCustomizedErrorMessage(response.Messages[0], Page, GetType());
                 lblMessage.CssClass = "tcR";
             }
+        }
+        catch (System.Threading.ThreadAbortException)
+        {
+            // Response.End ends a successful download this way. The abort is raised again after
+            // this block, and nothing is logged or shown.
         }
         catch (Exception ex)
         {

@@ -34,7 +34,8 @@ namespace TRSReport.Tests
             Assert.Equal(new[] { "0", "1", "2" }, admin.Options("ddlRevisions"));
             Assert.Equal(new[] { "G01", "G02" }, admin.Options("ClientIdSearchUC$ddlGroupId"));
             Assert.Contains("value=\"1\" checked=\"checked\"", admin.Html);
-            Assert.Contains("<span style=\"display:none;\"><input id=\"chkWalkinClient\"", admin.Html);
+            Assert.Contains("<input id=\"chkWalkinClient\"", admin.Html);
+            Assert.DoesNotContain("display:none;\"><input id=\"chkWalkinClient\"", admin.Html);
             Assert.Contains("var isAdmin = true;", admin.Html);
 
             TRSPage client = new TRSPage("user=C001&group=G01");
@@ -42,6 +43,7 @@ namespace TRSReport.Tests
             Assert.Equal(new[] { "0", "GREENRAIL", "SUNPOWER" }, client.Options("ddlIPOCode"));
             Assert.Empty(client.Options("ClientIdSearchUC$ddlGroupId"));
             Assert.Contains("var isAdmin = false;", client.Html);
+            Assert.Contains("<span style=\"display:none;\"><input id=\"chkWalkinClient\"", client.Html);
         }
 
         [Fact]

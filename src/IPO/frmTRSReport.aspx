@@ -20,10 +20,6 @@
             Show("trSearchMode", isAdmin);
             Show("trClientSearch", isAdmin && byClient);
             Show("trAppNo", isAdmin && !byClient);
-            var walkin = document.getElementById("<%= chkWalkinClient.ClientID %>").parentNode;
-            if (walkin.tagName == "SPAN") {
-                walkin.style.display = byClient ? "" : "none";
-            }
         }
 
         function Text_NumKeyPress(e) {
