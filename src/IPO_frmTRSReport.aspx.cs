@@ -174,7 +174,7 @@ public class IPO_frmTRSReport : BasePage, System.Web.SessionState.IRequiresSessi
             // list without value "3".
             if (IPOConfigManager.OFS_ALLOWED == "ON")
             {
-                ddlOfferType.Items.Add(new ListItem("OFS", 3.ToString()));
+                ddlOfferType.Items.Add(new ListItem("OFS", "3"));
             }
         }
         catch (Exception ex)
