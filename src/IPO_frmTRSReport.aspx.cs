@@ -383,9 +383,6 @@ public class IPO_frmTRSReport : BasePage, System.Web.SessionState.IRequiresSessi
                     strAppNo = null;
                 }
 
-                string selectedRevision = string.Empty;
-                
-                selectedRevision = ddlRevisions.SelectedValue;
                 GenericResponse response = null;
                 if (ddlOfferType.SelectedValue != "3")
                 {
@@ -393,7 +390,7 @@ public class IPO_frmTRSReport : BasePage, System.Web.SessionState.IRequiresSessi
                 }
                 else
                 {
-                    response = objReports.GetTRSReportForOFS(groupId, clientId, isWalkinClient, ddlIPOCode.SelectedValue, Convert.ToInt32(selectedRevision), Convert.ToInt32(rblSearchMode.SelectedValue), strAppNo);
+                    response = objReports.GetTRSReportForOFS(groupId, clientId, isWalkinClient, ddlIPOCode.SelectedValue, Convert.ToInt32(ddlRevisions.SelectedValue), Convert.ToInt32(rblSearchMode.SelectedValue), strAppNo);
                 }
                 string message = string.Empty;
                 // On failure the first table holds a single row with "ErrorMsg" and a numeric
